@@ -347,6 +347,7 @@ public class MainMenue : MonoBehaviour
         {
             PlayerPrefs.SetString(PlayerCars[PlayerCarCounter].name, "1");
             BuyButton.SetActive(false);
+            PlayButton.SetActive(true);
             PlayerCoins -= PlayerCarsPrices[PlayerCarCounter];
             PlayerCoinsTextFieldFunc();
         }

@@ -384,9 +384,9 @@ public class Playmode : MonoBehaviour {
         // target, k is i-1, so the same index is rolled again until it gets another target.
         for (int i = 0; i < ActivatedOpponentsCars.Length; i = k, i++)
         {
-            // The int Random.Range leaves out its upper bound, so the last opponent is never
-            // picked as a target; with a single opponent this always gives index 0, itself.
-            int _Counter = UnityEngine.Random.Range(0, ActivatedOpponentsCars.Length - 1);
+            // The int Random.Range leaves out its upper bound, so this picks among all alive
+            // opponents; with a single opponent this always gives index 0, itself.
+            int _Counter = UnityEngine.Random.Range(0, ActivatedOpponentsCars.Length);
             // Values 1 to 4; only 3 sends the chaser after the player, about one time in four.
             int _Counter2 = UnityEngine.Random.Range(1, 5);
             if (_Counter2 == 3)
