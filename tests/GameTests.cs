@@ -141,7 +141,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G7_ReachingTheCrashTargetWinsTheLevel()
+    public void G7_ReachingTheCrashTargetWinsTheLevelAndUnlocksOnlyFromTheHighest()
     {
         PlayerPrefs.SetInt("PlayerCoins", 100);
         Playmode game = Game(1);
@@ -157,13 +157,9 @@ public class GameTests : SceneTest
         Assert.Equal("( YOU ) ", game.MissionFinishedCarPositionsText[0].text);
         Assert.Equal("WRECKER", game.MissionFinishedCarPositionsText[1].text);
         Assert.Equal(0, Time.timeScale);
-    }
 
-    [Fact]
-    public void WinningALowerLevelAgainUnlocksNothing()
-    {
         PlayerPrefs.SetInt("LevelComplets", 3);
-        Playmode game = Game(1);
+        game = Game(1);
         game.OpponentsCounter = 3;
         game.GameFinishedFunc();
         Assert.Equal(3, PlayerPrefs.GetInt("LevelComplets"));
