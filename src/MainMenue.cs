@@ -13,7 +13,8 @@ public class MainMenue : MonoBehaviour
 {
 
     /// <summary>
-    /// Static, so the chosen level and car index persist across SceneManager.LoadScene.
+    /// Static, so the chosen level and car index persist across SceneManager.LoadScene; the car
+    /// index goes back to 1 when the menu opens, as car 1 is shown then.
     /// </summary>
     public static int LevelNo = 1;
     public static int PlayerCarCounter = 1;
@@ -216,6 +217,7 @@ public class MainMenue : MonoBehaviour
         }
         else if (str == "QuiteBack")
         {
+            isQuit = false;
             QuitePanel.SetActive(false);
         }
         else if (str == "EnoughBack")
@@ -275,8 +277,8 @@ public class MainMenue : MonoBehaviour
             PlayerPrefs.SetString(PlayerCars[i].name, "0");
         }
         PlayerPrefs.SetString(PlayerCars[1].name, "1");
-        PlayerCarName.text =  PlayerCars[1].name;
-        BuyButton.SetActive(false);
+        PlayerCarName.text =  PlayerCars[PlayerCarCounter].name;
+        CheckPlayerCarBuyStatusFunc(PlayerCars[PlayerCarCounter].name);
 
         PlayerPrefs.SetFloat("Music", 1f);
         PlayerPrefs.SetFloat("Sound", 1f);
@@ -297,6 +299,7 @@ public class MainMenue : MonoBehaviour
         PlayerRankText.text = "" + PlayerPrefs.GetInt("LevelComplets", 1);
         PlayerCoinsTextFieldFunc();
         BuyButton.SetActive(false);       
+        PlayerCarCounter = 1;
         PlayerCars[1].SetActive(true);
         PlayerCarName.text = PlayerCars[1].name;
         LevelLocks[1].SetActive(false);

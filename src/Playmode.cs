@@ -96,7 +96,7 @@ public class Playmode : MonoBehaviour {
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && !LevelFinishedPanel.activeSelf)
         {
             if (!isPaused)
             {
@@ -200,7 +200,7 @@ public class Playmode : MonoBehaviour {
         else if (str == "Restart")
         {
             // Restart and Next both reload scene 1; the level shown then depends on
-            // MainMenue.LevelNo.
+            // MainMenue.LevelNo, which Next moves on by one.
             SceneManager.LoadScene(1);
             LoadingPanel.SetActive(true);
             AdsManager.Instance.HideBanner();
@@ -210,6 +210,7 @@ public class Playmode : MonoBehaviour {
         {
             LoadingPanel.SetActive(true);
             LevelFinishedPanel.SetActive(false);
+            MainMenue.LevelNo++;
             SceneManager.LoadScene(1);
             AdsManager.Instance.HideBanner();
         }
@@ -353,8 +354,7 @@ public class Playmode : MonoBehaviour {
             // unlocked.
             if (MainMenue.LevelNo == PlayerPrefs.GetInt("LevelComplets", 1))
             {
-                MainMenue.LevelNo = MainMenue.LevelNo + 1;
-                PlayerPrefs.SetInt("LevelComplets", MainMenue.LevelNo);
+                PlayerPrefs.SetInt("LevelComplets", MainMenue.LevelNo + 1);
                 PlayerPrefs.Save();
             }
             MusicAudioSorce.mute = true;

@@ -205,10 +205,11 @@ public class GameTests : SceneTest
         game.GameLink("https://example.com/more");
         Assert.Contains("Application.OpenURL: https://example.com/more", Printed.ToString());
 
-        foreach (string button in new[] { "Restart", "Next" })
+        foreach ((string button, int level) in new[] { ("Restart", 1), ("Next", 2) })
         {
             Example.Run("click AllButtons " + button);
             Assert.Equal(1, Engine.Scene);
+            Assert.Equal(level, MainMenue.LevelNo);
             Assert.NotSame(game, game = UnityEngine.Object.FindObjectOfType<Playmode>());
         }
         foreach (string button in new[] { "Home", "Garage" })
