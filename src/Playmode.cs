@@ -386,16 +386,16 @@ public class Playmode : MonoBehaviour {
         {
             // The int Random.Range leaves out its upper bound, so this picks among all alive
             // opponents; with a single opponent this always gives index 0, itself.
-            int _Counter = UnityEngine.Random.Range(0, ActivatedOpponentsCars.Length);
+            int _TargetIndex = UnityEngine.Random.Range(0, ActivatedOpponentsCars.Length);
             // Values 1 to 4; only 3 sends the chaser after the player, about one time in four.
-            int _Counter2 = UnityEngine.Random.Range(1, 5);
-            if (_Counter2 == 3)
+            int _ChaseRoll = UnityEngine.Random.Range(1, 5);
+            if (_ChaseRoll == 3)
             {
                 ActivatedOpponentsCars[i].GetComponent<RCC_AICarController>().targetChase = Player.transform;
             }
             else
             {
-                ActivatedOpponentsCars[i].GetComponent<RCC_AICarController>().targetChase = ActivatedOpponentsCars[_Counter].transform;
+                ActivatedOpponentsCars[i].GetComponent<RCC_AICarController>().targetChase = ActivatedOpponentsCars[_TargetIndex].transform;
             }
             k = i;
             if (ActivatedOpponentsCars[i].name == ActivatedOpponentsCars[i].GetComponent<RCC_AICarController>().targetChase.name)
@@ -560,13 +560,13 @@ public class Playmode : MonoBehaviour {
         RCCCamera.GetComponent<RCC_Camera>().playerCar = Player.transform;
 
 
-        GameObject _AI = OpponentsPositionPerLevel[MainMenue.LevelNo];
+        GameObject _AIPositions = OpponentsPositionPerLevel[MainMenue.LevelNo];
         // Always spawns five opponents, so the spawn parent needs five children. The prefabs come
         // from ActivatedOpponentsCars, which must hold at least five Inspector entries before the
         // first FindAliveOpponentsFunc replaces it.
         for (int i = 0; i < 5; i++)
         {
-            Transform _AICarPosition = _AI.transform.GetChild(i);
+            Transform _AICarPosition = _AIPositions.transform.GetChild(i);
             GameObject OpponentCar = Instantiate(ActivatedOpponentsCars[i], _AICarPosition.position, Quaternion.identity) as GameObject;
             OpponentCar.name = OpponentCarNames[i];
         }
@@ -638,10 +638,10 @@ public class Playmode : MonoBehaviour {
 
     public void PlayerRankFunc()
     {
-        foreach (var _Player in PlayerRank)
+        foreach (var _PlayerRank in PlayerRank)
         {
             // Shows the highest unlocked level, not a standing within this race.
-            _Player.text = PlayerPrefs.GetInt("LevelComplets", 1)  + string.Empty;
+            _PlayerRank.text = PlayerPrefs.GetInt("LevelComplets", 1)  + string.Empty;
         }
 
     }
