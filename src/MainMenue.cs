@@ -124,8 +124,7 @@ public class MainMenue : MonoBehaviour
         {
             // AdMob is tried first, then Unity Ads; if neither is ready no coins are given and the
             // network error panel shows.
-            Admob a = Admob.Instance();
-            if (a.isInterstitialReady())
+            if (Admob.Instance().isInterstitialReady())
             {
                 PlayerCoins += 50;
                 PlayerCoinsTextFieldFunc();
