@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace UnityStandardAssets.Utility
@@ -7,18 +6,18 @@ namespace UnityStandardAssets.Utility
 	{
 		private void Awake()
 		{
-			base.Invoke("DestroyNow", this.m_TimeOut);
+			Invoke("DestroyNow", m_TimeOut);
 		}
 
 		private void DestroyNow()
 		{
 			// Detaching first lets child objects outlive this object instead of being destroyed
 			// with it.
-			if (this.m_DetachChildren)
+			if (m_DetachChildren)
 			{
-				base.transform.DetachChildren();
+				transform.DetachChildren();
 			}
-			UnityEngine.Object.DestroyObject(base.gameObject);
+			DestroyObject(gameObject);
 		}
 
 		[SerializeField]
