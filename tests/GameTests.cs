@@ -6,7 +6,7 @@ using Xunit;
 public class GameTests : SceneTest
 {
     [Fact]
-    public void G1_StartingALevelSpawnsThePlayerAndFiveOpponents()
+    public void StartingALevelSpawnsThePlayerAndFiveOpponents()
     {
         PlayerPrefs.SetString("PlayerCarName", "DIVE BOMB");
         PlayerPrefs.SetInt("PlayerCoins", 70);
@@ -52,7 +52,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G2_AliveOpponentsChaseThePlayerOrAnotherOpponentNeverThemselves()
+    public void AliveOpponentsChaseThePlayerOrAnotherOpponentNeverThemselves()
     {
         Playmode game = Game(1);
         GameObject[] opponents = game.ActivatedOpponentsCars;
@@ -81,7 +81,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G3_TheTimerShowsScaledMinutesAndSeconds()
+    public void TheTimerShowsScaledMinutesAndSeconds()
     {
         TimeScript time = Game(1).GetComponent<TimeScript>();
         Engine.Frame(65);
@@ -94,7 +94,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G4_EscapeAndButtonsPauseAndResume()
+    public void EscapeAndButtonsPauseAndResume()
     {
         Playmode game = Game(1);
         AudioSource carSound = game.Player.transform.Find("All Audio Sources").GetComponent<AudioSource>();
@@ -116,7 +116,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G5_InGameSettingsStopTimeAndSaveSlidersLive()
+    public void InGameSettingsStopTimeAndSaveSlidersLive()
     {
         Playmode game = Game(1);
         game.AllButtons("Settings");
@@ -131,7 +131,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G6_CarsLeavingTheRaceFillTheBoardsFromTheLastPlace()
+    public void CarsLeavingTheRaceFillTheBoardsFromTheLastPlace()
     {
         Playmode game = Game(1);
         Example.Run("click CarPositioningFunc SMASHER");
@@ -141,7 +141,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G7_ReachingTheCrashTargetWinsTheLevelAndUnlocksOnlyFromTheHighest()
+    public void ReachingTheCrashTargetWinsTheLevelAndUnlocksOnlyFromTheHighest()
     {
         PlayerPrefs.SetInt("PlayerCoins", 100);
         Playmode game = Game(1);
@@ -166,7 +166,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G8_TheLevelFailsOnceNoOpponentDrives()
+    public void TheLevelFailsOnceNoOpponentDrives()
     {
         Playmode game = Game(1);
         StopOpponents(game);
@@ -194,7 +194,7 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void G9_LeavingTheLevelLoadsTheRightScene()
+    public void LeavingTheLevelLoadsTheRightScene()
     {
         Playmode game = Game(1);
         game.GameFinishedFunc();

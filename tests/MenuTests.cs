@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests : SceneTest
 {
     [Fact]
-    public void M1_OpeningTheMenuShowsSavedProgressAndSeedsSettings()
+    public void OpeningTheMenuShowsSavedProgressAndSeedsSettings()
     {
         Menu();
         Assert.Equal(1f, PlayerPrefs.GetFloat("Sensitivity"));
@@ -27,7 +27,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M2_SettingsAreSavedOnlyWhileOpen()
+    public void SettingsAreSavedOnlyWhileOpen()
     {
         MainMenue menu = Menu();
         menu.AllButtons("Settings");
@@ -46,7 +46,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M3_EscapeAndButtonsOpenAndCloseTheQuitPanel()
+    public void EscapeAndButtonsOpenAndCloseTheQuitPanel()
     {
         MainMenue menu = Menu();
         Example.Run("key Escape");
@@ -63,7 +63,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M4_TheShowroomCyclesCarsWithWrapAround()
+    public void TheShowroomCyclesCarsWithWrapAround()
     {
         MainMenue menu = Menu();
         menu.AllButtons("Play");
@@ -86,7 +86,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M5_BuyingACarChargesItsPriceOrSaysNotEnough()
+    public void BuyingACarChargesItsPriceOrSaysNotEnough()
     {
         PlayerPrefs.SetInt("PlayerCoins", 150);
         MainMenue menu = Menu();
@@ -108,7 +108,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M6_FreeCoinsNeedAReadyAd()
+    public void FreeCoinsNeedAReadyAd()
     {
         MainMenue menu = Menu();
         menu.AllButtons("FreeCoins");
@@ -127,7 +127,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M7_PickingALevelStartsItWithTheShownCar()
+    public void PickingALevelStartsItWithTheShownCar()
     {
         MainMenue menu = Menu();
         menu.AllButtons("PlayLevel");
@@ -149,7 +149,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M8_ResetWipesProgressButKeepsTheCoinsInMemory()
+    public void ResetWipesProgressButKeepsTheCoinsInMemory()
     {
         PlayerPrefs.SetInt("PlayerCoins", 500);
         PlayerPrefs.SetInt("LevelComplets", 4);
@@ -166,7 +166,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void M9_LinksOpenAUrl()
+    public void LinksOpenAUrl()
     {
         MainMenue menu = Menu();
         menu.AllButtons("RateUs");

@@ -8,7 +8,7 @@ using Xunit;
 public class PartsTests : SceneTest
 {
     [Fact]
-    public void A1_AdsManagerTriesItsFirstNetworkThenTheOther()
+    public void AdsManagerTriesItsFirstNetworkThenTheOther()
     {
         Menu();
         Advertisement.Ready = true;
@@ -26,7 +26,7 @@ public class PartsTests : SceneTest
     }
 
     [Fact]
-    public void A2_TheBackKeyQuitsWhenNoStartAppAdTakesIt()
+    public void TheBackKeyQuitsWhenNoStartAppAdTakesIt()
     {
         Menu();
         Example.Run("key Escape");
@@ -34,7 +34,7 @@ public class PartsTests : SceneTest
     }
 
     [Fact]
-    public void A3_TimedObjectDestructorDestroysItsObjectAfterTheTimeOut()
+    public void TimedObjectDestructorDestroysItsObjectAfterTheTimeOut()
     {
         Game(1);
         GameObject effect = GameObject.Find("Effect");
